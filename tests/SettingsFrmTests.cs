@@ -11,6 +11,7 @@ using Xunit;
 public class SettingsFrmTests
 {
     const string SettingsKey = "SOFTWARE\\SpringCard\\NavigationNFC";
+    // Spelt as SettingsFrm spells it: Mono keeps a key opened under another spelling apart until it is saved.
     const string RunKey = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run\\";
 
     static T Find<T>(Form form, string name) where T : Control
