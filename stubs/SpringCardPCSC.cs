@@ -1,5 +1,5 @@
-// Stand-in for SpringCard's PC/SC library, which cannot be had here: only SCARD.Readers, which
-// asks the PC/SC service (pcsc-lite, through libpcsclite.so.1) for the readers it knows.
+// Stand-in for the outside PC/SC library that the code calls as SpringCardPCSC, which cannot be
+// had here: only SCARD.Readers, which asks the PC/SC service (pcsc-lite, through libpcsclite.so.1) for the readers it knows.
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
