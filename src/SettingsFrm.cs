@@ -54,6 +54,11 @@ namespace Navigation_NFC_Tray
 
         public void ReadRegister()
         {
+            // The checkbox shows whether the autostart entry is there, so OK keeps it as it is.
+            using (RegistryKey run = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run\\"))
+            {
+                checkBoxAuto.Checked = run != null && run.GetValue("NavigationNFC") != null;
+            }
             // When the key or a value is missing, the exception is swallowed and the defaults
             // above remain.
             try
@@ -74,6 +79,7 @@ namespace Navigation_NFC_Tray
                         }
                     }
                 }
+                rk.Close();
             }
             catch (Exception)
             {
@@ -100,6 +106,7 @@ namespace Navigation_NFC_Tray
                 // The reader is saved before the autostart change, so a failure there does not
                 // lose it.
                 rk.SetValue("Reader", this.ReaderName);
+                rk.Close();
                 if (checkBoxAuto.Checked)
                 {
                     AddAutoStartProgram("NavigationNFC", "C:\\Program Files\\SpringCard\\NavigationNFC\\Navigation_NFC_Tray.exe");
@@ -131,7 +138,7 @@ namespace Navigation_NFC_Tray
             string rk = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run\\";
             RegistryKey key = Registry.LocalMachine.CreateSubKey(rk);
             // Remove the value from the registry so that the application doesn't start
-            key.DeleteValue(name);
+            key.DeleteValue(name, false);
             key.Close();
         }
 

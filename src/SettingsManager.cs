@@ -31,11 +31,12 @@ namespace Navigation_NFC_Tray
 
         public static void ReadSettings(out Boolean enabled, out Boolean toast, ArrayList processActions)
         {
+            StreamReader reader = null;
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(PriorityManagerSettings));
                 IsolatedStorageFileStream fs = new IsolatedStorageFileStream(SettingsFileName, FileMode.Open, FileAccess.Read, FileShare.None);
-                StreamReader reader = new StreamReader(fs);
+                reader = new StreamReader(fs);
                 PriorityManagerSettings pm = (PriorityManagerSettings)serializer.Deserialize(reader);
                 enabled = pm.Enabled;
                 toast = pm.ToastEnabled;
@@ -50,6 +51,10 @@ namespace Navigation_NFC_Tray
             }
             catch
             {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 // Any failure, such as no saved file yet, turns both switches on.
                 toast = true;
                 enabled = true;

@@ -70,6 +70,8 @@ public class SettingsFrmTests
             Assert.Equal("Virtual PCD 00 01", tray.ReaderName);
             Assert.Equal(auto, Registry.LocalMachine.OpenSubKey(RunKey).GetValue("NavigationNFC") != null);
             Assert.True(settings.IsDisposed);
+            // Opened again, the checkbox shows the entry, so an OK without touching it keeps it.
+            Assert.Equal(auto, Find<CheckBox>(new SettingsFrm(tray), "checkBoxAuto").Checked);
         }
     }
 
