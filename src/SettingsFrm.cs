@@ -148,7 +148,7 @@ namespace Navigation_NFC_Tray
             this.Dispose();
         }
 
-        private void pBReload_Click(object sender, EventArgs e)
+        private void buttonReload_Click(object sender, EventArgs e)
         {
             // ReaderName keeps its last value until the user picks an entry again.
             ReadercomboBox.Items.Clear();
@@ -223,7 +223,7 @@ namespace Navigation_NFC_Tray
             this.buttonReload.Size = new System.Drawing.Size(25, 23);
             this.buttonReload.TabIndex = 4;
             this.buttonReload.UseVisualStyleBackColor = true;
-            this.buttonReload.Click += new System.EventHandler(this.pBReload_Click);
+            this.buttonReload.Click += new System.EventHandler(this.buttonReload_Click);
             // 
             // SettingsFrm
             // 
