@@ -40,9 +40,9 @@ namespace Navigation_NFC_Tray
 
         private void SettingsForm_Load(object sender, EventArgs e)
         {
-            bool enableDoubleClick =false;
-            bool doubleclickEmulateRightButton = false;
-            SettingsManager.ReadSettings(out enableDoubleClick, out doubleclickEmulateRightButton, this.ProcessActions);
+            bool enabled =false;
+            bool toast = false;
+            SettingsManager.ReadSettings(out enabled, out toast, this.ProcessActions);
             this.Initialised = true;
             this.Activate();
         }
